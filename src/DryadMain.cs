@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class DryadMain : CharecterMaster
+{
+    public GameObject Projectile;
+    public float LaunchForce;
+    public int damage;
+
+    public float charge;
+    public float firerate;
+    public Animator AnnFire;
+
+    // Update is called once per frame
+    void Update()
+    {
+        charge += 1 * Time.deltaTime;
+        
+        checkDeath();
+    }
+
+    public void fire(Vector2 direction)
+    {
+        // Calls come in every frame from the trigger zones, but a shot goes off only once per
+        // firerate seconds.
+        if (charge >= firerate)
+        {
+            AnnFire.SetTrigger("SnareFire");
+            GameObject go = Instantiate(Projectile);
+            go.SetActive(true);
+            // Spawns above the parent's position, so the dryad must sit under a parent object.
+            go.transform.position = transform.parent.transform.position + new Vector3(0f, 5f, 0f);
+            go.transform.rotation = transform.rotation;
+            Projectile BB = go.GetComponent<Projectile>();
+            BB.damage = damage;
+            // Marks the copy as not the template.
+            BB.isOG = false;
+            go.GetComponent<Rigidbody2D>().AddForce(direction * LaunchForce);
+            charge = 0;
+        }
+    }
+}
