@@ -247,18 +247,19 @@ public class Gun : MonoBehaviour
 
 
     /// <summary>
-    /// This charge grows in proportion to itself, so starting at zero it never grows, and release
-    /// only resets it without firing.
+    /// Charge grows by chargeRate per second while held, up to about maxCharge; a release at or
+    /// above minCharge fires with damage in proportion to the charge.
     /// </summary>
     private void LinearShot()
     {
         if (Input.GetKeyUp(shoot) && charge >= minCharge) //fire the shot
         {
+            fire((int)(10 * damageScaler * charge));
             charge = 0;
         }
         else if (Input.GetKey(shoot) && charge < maxCharge) // charge
         {
-            charge = charge + charge * Time.deltaTime;
+            charge = charge + chargeRate * Time.deltaTime;
         }
     }
     private void curveCharge()
@@ -315,12 +316,24 @@ public class Gun : MonoBehaviour
 
     private void flatShot()
     { 
-    
+        if (Input.GetKeyUp(shoot))
+            fire((int)(10 * damageScaler));
     }
 
+    /// <summary>
+    /// While held, fires every 1 / fireRate seconds; charge counts the time.
+    /// </summary>
     private void autoFire()
     { 
-    
+        if (Input.GetKey(shoot))
+        {
+            charge += Time.deltaTime;
+            if (charge >= 1f / fireRate)
+            {
+                fire((int)(10 * damageScaler));
+                charge -= 1f / fireRate;
+            }
+        }
     }
 
     /// <summary>
