@@ -152,7 +152,7 @@ public static class Scenes
         dryadMain.LaunchForce = 1500;
         dryadMain.damage = 1;
         dryadMain.AnnFire = dryad.AddComponent<Animator>();
-        dryadMain.Projectile = Shot("Seed", 250, -5, snare, "Player");
+        dryadMain.Projectile = Shot("Seed", 250, -10, snare, "Player");
         foreach (bool isLeft in new[] { true, false })
         {
             var zone = Make("SnareZone", isLeft ? 215 : 285, 0);

@@ -26,9 +26,8 @@ public class LoveTester : MonoBehaviour
     {
         if (imput.Contains("/"))
         {
-            // The IndexOf minus one also drops the character just before the slash, and a slash at
-            // the start gives a negative length.
-            string p1 = imput.Substring(0, imput.IndexOf("/") - 1);
+            // The first name is everything before the slash, the second everything after it.
+            string p1 = imput.Substring(0, imput.IndexOf("/"));
             string p2 = imput.Substring(imput.IndexOf("/") + 1);
             // Each name's character-code sum becomes the largest of 5 to 1 dividing it, and the
             // two results are combined the same way.

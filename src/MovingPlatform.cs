@@ -46,7 +46,7 @@ public class MovingPlatform : MonoBehaviour
         {
             col.transform.parent = this.transform.gameObject.transform;
         }
-        else if (col = nodes[nodeTarget])
+        else if (col == nodes[nodeTarget])
         {
             nodeTarget++;
             // Wraps back to the first node, so the route repeats as a loop.

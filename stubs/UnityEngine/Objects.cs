@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        public static implicit operator bool(Object exists) => (object)exists != null;
-
         /// <summary>
         /// Copies a GameObject with its children and components, field by field; a field that points
         /// into the original's hierarchy points into the copy's.
