@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public virtual string name { get; set; }
+        public string name { get; set; }
 
         /// <summary>
         /// Copies a GameObject with its children and components, field by field; a field that points
@@ -117,8 +117,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         internal bool started;
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() where T : class => gameObject.GetComponentInChildren<T>();
         public T GetComponentInParent<T>() where T : class => gameObject.GetComponentInParent<T>();
