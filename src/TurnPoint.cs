@@ -22,8 +22,8 @@ public class TurnPoint : MonoBehaviour
     {
         if (collider2d.CompareTag("Enemy"))
         {
-            // Any Enemy touching this point turns only the wisp's movement.
-            Movement.enemyTurn();
+            // The enemy touching this point turns.
+            collider2d.GetComponent<EnemyMovement>().enemyTurn();
         }
             
     }

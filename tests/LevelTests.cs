@@ -25,6 +25,17 @@ public class LevelTests
     }
 
     [Fact]
+    public void AnotherEnemyAtATurnPointTurnsItselfAndNotTheWisp()
+    {
+        Play.Load("Level");
+        var other = Object.Instantiate(Scenes.wisp).GetComponent<EnemyMovement>();
+        Play.MoveTo(other.gameObject, 80, 0);
+        Typed.Play("50");
+        Assert.Equal(-1, other.faceleft);
+        Assert.Equal(1, Scenes.wisp.GetComponent<EnemyMovement>().faceleft);
+    }
+
+    [Fact]
     public void WispHurtsThePlayerThenWaitsOutItsDelay()
     {
         var player = Play.Level();
