@@ -26,6 +26,7 @@ public class PlayerMovement : CharecterMaster
     public bool SendToStart;
     public float DeathTime;
     bool IsCrouching = false;
+    bool JumpPressed = false;
 
     public void Start()
     {
@@ -128,9 +129,9 @@ public class PlayerMovement : CharecterMaster
         }
         else if (player.velocity.y < 0)
         {
-            // Falling does not flip the sprite, unlike rising.
             if (Input.GetKey(KeyCode.D))
             {
+                gameObject.GetComponent<SpriteRenderer>().flipX = false;
                 Ann.SetBool("IsRunning", true);
                 player.velocity = new Vector2(HorDown, player.velocity.y);
                 playerfaceR= true;
@@ -141,6 +142,7 @@ public class PlayerMovement : CharecterMaster
                 {
                     Ann.SetBool("IsRunning", true);
                 }
+                gameObject.GetComponent<SpriteRenderer>().flipX = true;
                 player.velocity = new Vector2(-1 * HorDown, player.velocity.y);
                 playerfaceR= false;
             }
@@ -166,16 +168,16 @@ public class PlayerMovement : CharecterMaster
         }
 
 
-        // Key presses read in FixedUpdate can be missed when no physics step runs in the frame of
-        // the press.
-        if (Input.GetKeyDown(KeyCode.W) && IsOnGround)
+        // A press in a frame with no physics step is kept by Update for the next step.
+        if ((Input.GetKeyDown(KeyCode.W) || JumpPressed) && IsOnGround)
 		{
             player.velocity = Vector2.up * jumpHight;
             // Cleared here so a second press before contact does not jump again.
             IsOnGround = false;
         }
+        JumpPressed = false;
         //crouch ends
-        if (Input.GetKeyUp(KeyCode.S))
+        if (!Input.GetKey(KeyCode.S))
         {
             IsCrouching = false;
         }
@@ -209,6 +211,10 @@ public class PlayerMovement : CharecterMaster
 	{
         // Hides the base checkDeath, so the shadowing version here runs each frame.
         checkDeath();
+        if (Input.GetKeyDown(KeyCode.W))
+        {
+            JumpPressed = true;
+        }
         if (Input.GetKeyUp(KeyCode.Space))
         {
             Ann.SetBool("HasFired", true);

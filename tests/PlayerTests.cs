@@ -28,7 +28,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void MovesAtHorUpRisingAndHorDownFallingWithoutFlippingOnTheWayDown()
+    public void MovesAtHorUpRisingAndHorDownFallingAndFacesTheKey()
     {
         var player = Play.Level();
         Typed.Play("1 W");
@@ -37,7 +37,7 @@ public class PlayerTests
         Typed.Play("40");
         Typed.Play("1 A");
         Assert.Equal(-player.HorDown, Body.velocity.x);
-        Assert.False(Sprite.flipX);
+        Assert.True(Sprite.flipX);
     }
 
     [Fact]
@@ -80,6 +80,25 @@ public class PlayerTests
         Assert.False(Ann.GetBool("Crouch"));
         Assert.Equal(new Vector2(6, 13.5382f), player.col2D.size);
         Assert.Equal(-2.848895f, player.col2D.offset.y);
+    }
+
+    [Fact]
+    public void ReleasingSOrPressingWWhileThePauseSignStopsTimeTakesEffectOnResuming()
+    {
+        var player = Play.Level();
+        Typed.Play("1 S Escape");
+        Typed.Play("60 S");
+        Typed.Play("1");
+        Typed.Play("click 350 270");
+        Typed.Play("1");
+        Assert.False(Ann.GetBool("Crouch"));
+        Typed.Play("1 Escape");
+        Typed.Play("60");
+        Typed.Play("1 W");
+        Typed.Play("click 350 270");
+        Typed.Play("1");
+        Assert.False(player.IsOnGround);
+        Assert.True(Body.velocity.y > 0);
     }
 
     [Fact]
