@@ -72,7 +72,7 @@ public abstract class CharecterMaster : MonoBehaviour
     {
         if (gameObject.name == "Player")
         {
-            StartCoroutine(WUAE(deathclip));
+            StartCoroutine(reloadAfterClip(deathclip));
         }
         else
         {
@@ -81,7 +81,7 @@ public abstract class CharecterMaster : MonoBehaviour
         
     }
 
-    IEnumerator WUAE(AnimationClip deathclip)
+    IEnumerator reloadAfterClip(AnimationClip deathclip)
 	{
         // Waits for the clip's length in scaled time, so a zero time scale stalls it; the scale is
         // reset before the reload.

@@ -30,10 +30,10 @@ public class DryadMain : CharecterMaster
             // Spawns above the parent's position, so the dryad must sit under a parent object.
             go.transform.position = transform.parent.transform.position + new Vector3(0f, 5f, 0f);
             go.transform.rotation = transform.rotation;
-            Projectile BB = go.GetComponent<Projectile>();
-            BB.damage = damage;
+            Projectile shot = go.GetComponent<Projectile>();
+            shot.damage = damage;
             // Marks the copy as not the template.
-            BB.isOG = false;
+            shot.isOG = false;
             go.GetComponent<Rigidbody2D>().AddForce(direction * LaunchForce);
             charge = 0;
         }

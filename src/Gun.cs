@@ -346,9 +346,9 @@ public class Gun : MonoBehaviour
         go.SetActive(true);
         go.transform.position = transform.position;
         go.transform.rotation = transform.rotation;
-        Projectile BB = go.GetComponent<Projectile>();
-        BB.damage = damage;
-        BB.isOG = false;
+        Projectile shot = go.GetComponent<Projectile>();
+        shot.damage = damage;
+        shot.isOG = false;
         go.GetComponent<Rigidbody2D>().AddForce(direction * LaunchForce);
 
     }

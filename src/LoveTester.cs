@@ -31,11 +31,11 @@ public class LoveTester : MonoBehaviour
             string p2 = imput.Substring(imput.IndexOf("/") + 1);
             // Each name's character-code sum becomes the largest of 5 to 1 dividing it, and the
             // two results are combined the same way.
-            output.GetComponent<Text>().text = parseRelitveLove(relitiveLove(parsedLove(Batman(p1), 5), parsedLove(Batman(p2), 5)));
+            output.GetComponent<Text>().text = parseRelitveLove(relitiveLove(parsedLove(codeSum(p1), 5), parsedLove(codeSum(p2), 5)));
         }
         else
         {
-            output.GetComponent<Text>().text = parsedLove(Batman(imput), 5).ToString();
+            output.GetComponent<Text>().text = parsedLove(codeSum(imput), 5).ToString();
         }
     }
 
@@ -61,11 +61,11 @@ public class LoveTester : MonoBehaviour
     /// Gives the largest of range down to 1 that divides the value; 1 always does, so 0 comes back
     /// only when range is under 1.
     /// </summary>
-    private int parsedLove(int kenny, int range = 5)
+    private int parsedLove(int value, int range = 5)
     {
         for (int i = range; i > 0; i--)
         {
-                if (kenny % i == 0)
+                if (value % i == 0)
                 {
                     return i;
                 }
@@ -73,16 +73,16 @@ public class LoveTester : MonoBehaviour
         return 0;
     }
  
-    private int Batman(string jeff)
+    private int codeSum(string name)
     {
         // Sums the UTF-16 code values, so for example "AB" gives 65 + 66 = 131.
-        char[] jeffArray = jeff.ToCharArray();
+        char[] nameArray = name.ToCharArray();
 
         int code = 0;
 
-        foreach (char jeffs in jeffArray)
+        foreach (char letter in nameArray)
         {
-            code += jeffs;
+            code += letter;
         }
         return code;
     }

@@ -87,10 +87,10 @@ public class gameControl : MonoBehaviour
         transform.position = new Vector3(player.transform.position.x + offset.x, transform.position.y, transform.position.z);
 
         //Check if player has gone off camera
-        Vector3 playerScreenPoint = player.transform.position;
+        Vector3 playerWorldPoint = player.transform.position;
 
         //Convert world space into screen space
-        Vector3 playerPositionToScreenPoint = Camera.main.WorldToScreenPoint(playerScreenPoint);
+        Vector3 playerPositionToScreenPoint = Camera.main.WorldToScreenPoint(playerWorldPoint);
 
         // Thresholds are in screen pixels, measured up from the bottom of the screen.
         bool playerWentToLow = playerPositionToScreenPoint.y < BottomThreshold;
