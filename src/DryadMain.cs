@@ -13,7 +13,7 @@ public class DryadMain : CharecterMaster
     // Update is called once per frame
     void Update()
     {
-        charge += 1 * Time.deltaTime;
+        charge += Time.deltaTime;
         
         checkDeath();
     }
@@ -28,7 +28,7 @@ public class DryadMain : CharecterMaster
             GameObject go = Instantiate(Projectile);
             go.SetActive(true);
             // Spawns above the parent's position, so the dryad must sit under a parent object.
-            go.transform.position = transform.parent.transform.position + new Vector3(0f, 5f, 0f);
+            go.transform.position = transform.parent.position + new Vector3(0f, 5f, 0f);
             go.transform.rotation = transform.rotation;
             Projectile shot = go.GetComponent<Projectile>();
             shot.damage = damage;

@@ -179,7 +179,7 @@ public class Gun : MonoBehaviour
 
 
         // Direction is not normalised here; rotatebow does that.
-        direction = (Vector2)mousePos - (Vector2)player.transform.position;
+        direction = mousePos - player.transform.position;
 
         float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 

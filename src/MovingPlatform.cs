@@ -15,7 +15,7 @@ public class MovingPlatform : MonoBehaviour
     void Update()
     {
         // Steers toward the current node each frame; the Rigidbody's velocity does the moving.
-        Vector2 direction = (Vector2)(nodes[nodeTarget].transform.position - transform.position);
+        Vector2 direction = nodes[nodeTarget].transform.position - transform.position;
         direction.Normalize();
         try
         { 
@@ -44,7 +44,7 @@ public class MovingPlatform : MonoBehaviour
         // Parenting makes the player follow the platform's motion.
         if (col.tag == "Player")
         {
-            col.transform.parent = this.transform.gameObject.transform;
+            col.transform.parent = this.transform;
         }
         else if (col == nodes[nodeTarget])
         {

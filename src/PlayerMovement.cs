@@ -143,7 +143,7 @@ public class PlayerMovement : CharecterMaster
                     Ann.SetBool("IsRunning", true);
                 }
                 gameObject.GetComponent<SpriteRenderer>().flipX = true;
-                player.velocity = new Vector2(-1 * HorDown, player.velocity.y);
+                player.velocity = new Vector2(-HorDown, player.velocity.y);
                 playerfaceR= false;
             }
             else
